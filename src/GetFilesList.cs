@@ -12,7 +12,7 @@ namespace ToolS
             string[] arr = Directory.GetFiles(path);
             foreach (string s in arr)
             {
-                string[] temp = s.Split('\\');
+                string[] temp = s.Split(Path.DirectorySeparatorChar);
                 string[] tempName = temp[temp.Length - 1].Split('.');
                 templist.Add(tempName[0]);
             }

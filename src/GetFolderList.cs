@@ -12,7 +12,7 @@ namespace ToolS
             string[] arr = Directory.GetDirectories(path);
             foreach (string s in arr)
             {
-                string[] temp = s.Split('\\');
+                string[] temp = s.Split(Path.DirectorySeparatorChar);
                 templist.Add(temp[temp.Length - 1]);
             }
             return templist;
