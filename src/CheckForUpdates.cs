@@ -3,6 +3,7 @@ using System.Net;
 using System.IO;
 using System.Windows.Forms;
 using System.IO.Compression;
+using System.Configuration;
 
 namespace ToolS
 {
@@ -25,7 +26,7 @@ namespace ToolS
             string UpdaterFolderData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\" + "LorbeLix\\ToolS_Updater\\Data";
             string AppFolderData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\" + "LorbeLix\\ToolS\\Data";
 
-            if (net_check.CheckForInternetConnection(3000, "https://www.google.com") == true)
+            if (net_check.CheckForInternetConnection(3000, ConfigurationManager.AppSettings["InternetCheckUrl"]) == true)
             {
                 
                 if(Directory.Exists(UpdaterFolderData) == false)
@@ -33,7 +34,7 @@ namespace ToolS
                     Directory.CreateDirectory(UpdaterFolderData);
                 }
 
-                File.WriteAllText(UpdaterFolderData + "\\" + "temp1.txt", client.DownloadString("https://raw.githubusercontent.com/LorbeLix/ToolS/main/VER_UPDATER.txt"));
+                File.WriteAllText(UpdaterFolderData + "\\" + "temp1.txt", client.DownloadString(ConfigurationManager.AppSettings["VersionUrl"] + "VER_UPDATER.txt"));
                 string[] onlineVer = File.ReadAllLines(UpdaterFolderData + "\\" + "temp1.txt");
 
                 if (File.Exists(UpdaterFolderData + "\\" + "version.txt") == true)
@@ -52,7 +53,7 @@ namespace ToolS
 
                 File.Delete(UpdaterFolderData + "\\" + "temp1.txt");
 
-                File.WriteAllText(AppFolderData + "\\" + "temp.txt", client.DownloadString("https://raw.githubusercontent.com/LorbeLix/ToolS/main/VER.txt"));
+                File.WriteAllText(AppFolderData + "\\" + "temp.txt", client.DownloadString(ConfigurationManager.AppSettings["VersionUrl"] + "VER.txt"));
                 string[] AppVer = File.ReadAllLines(AppFolderData + "\\" + "temp.txt");
 
                 if (int.Parse(AppVer[0]) != int.Parse(File.ReadAllText(AppFolderData + "\\" + "version.txt")))
@@ -78,17 +79,17 @@ namespace ToolS
                 File.Delete(file);
             }
 
-            client.DownloadFile("https://github.com/LorbeLix/ToolS/archive/refs/heads/main.zip", UpdaterFolder + "\\" + "file.zip");
+            client.DownloadFile(ConfigurationManager.AppSettings["ZipUrl"], UpdaterFolder + "\\" + "file.zip");
             ZipFile.ExtractToDirectory(UpdaterFolder + "\\" + "file.zip", UpdaterFolder);
 
             string[] UpdaterExtractedFiles = Directory.GetFiles(UpdaterFolder + "\\" + "ToolS-main\\" + "Updater");
             for(int i=0; i<UpdaterExtractedFiles.Length; i++)
             {
-                string[] temp = UpdaterExtractedFiles[i].Split('\\');
+                string[] temp = UpdaterExtractedFiles[i].Split(Path.DirectorySeparatorChar);
                 File.Move(UpdaterExtractedFiles[i], UpdaterFolder + "\\" + temp[temp.Length-1]);
             }
 
-            File.WriteAllText(UpdaterFolderData + "\\" + "version.txt", client.DownloadString("https://raw.githubusercontent.com/LorbeLix/ToolS/main/VER_UPDATER.txt"));
+            File.WriteAllText(UpdaterFolderData + "\\" + "version.txt", client.DownloadString(ConfigurationManager.AppSettings["VersionUrl"] + "VER_UPDATER.txt"));
             Directory.Delete(UpdaterFolder + "\\" + "ToolS-main", true);
             File.Delete(UpdaterFolder + "\\" + "file.zip");
         }
